@@ -8,7 +8,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     public const string Title = "Title Screen New";
     public const string Main = "Newest Super Ultimate Main Scene";
