@@ -270,9 +270,9 @@ namespace UnityEngine
             {
                 if (c is Transform || c.destroyed) continue;
                 Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                if (c is Behaviour b) ((Behaviour)copy).enabled = b.enabled;
                 copy.gameObject = go;
                 go.components.Add(copy);
-                if (c is Behaviour b) ((Behaviour)copy).enabled = b.enabled;
                 map[c] = copy;
             }
             foreach (Transform child in source.transform.children) Copy(child.gameObject, go.transform, map);
