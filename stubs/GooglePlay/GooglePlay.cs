@@ -18,6 +18,14 @@ public class GooglePlayConnection : SA.Common.Pattern.Singleton<GooglePlayConnec
     public static GPConnectionState State { get; private set; } = GPConnectionState.STATE_DISCONNECTED;
 
     public void Connect() { State = GPConnectionState.STATE_CONNECTED; }
+
+    // A fresh start (Engine.Reset) begins disconnected, with nothing reported or shown.
+    internal static void Reset()
+    {
+        State = GPConnectionState.STATE_DISCONNECTED;
+        GooglePlayManager.Instance.unlocked.Clear();
+        GooglePlayManager.Instance.achievementsShown = 0;
+    }
 }
 
 public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>

@@ -44,6 +44,7 @@ namespace UnityEngine
             DG.Tweening.DOTween.Clear();
             Time.Reset();
             Input.Clear();
+            GooglePlayConnection.Reset();
         }
 
         // Builds an object tree with waking held back until the whole tree is made.
