@@ -117,6 +117,7 @@ public static partial class Scenes
         TransitionFade t = Prefab<TransitionFade>(small ? "Small Transition" : "Transition Camera");
         t.smolTransition = small;
         t.sound.SetActive(false);
+        TransitionSound(t.sound);
         return t.gameObject;
     }
 
@@ -220,6 +221,7 @@ public static partial class Scenes
             record.myRecord = record.transform;
         }
         options = BuildOptions(menu.options.transform, bgm, Add<AudioSource>("Sounds"), null, null, null);
+        TitleVolumes();
 
         for (int i = 1; i <= 18; i++)
         {
@@ -395,6 +397,7 @@ public static partial class Scenes
         foreach (Rigidbody2D body in new[] { ms.lilySunglasses.AddComponent<Rigidbody2D>(), ms.vickyMustache.AddComponent<Rigidbody2D>(), ms.nymMustache.AddComponent<Rigidbody2D>() })
             body.simulated = false;
         ms.originalBG.AddComponent<SpriteRenderer>();
+        MainVolumes(ms);
         ms.reverb.enabled = false;
         foreach (Behaviour filter in new Behaviour[] { ms.forwardScript, ms.forwardScript2, ms.forwardScript3, ms.forwardScript4, ms.blurScript, ms.drunkScript })
             filter.enabled = false;

@@ -1,0 +1,35 @@
+// The scenes' sound sources that take the saved volumes when they wake, as the scene files set
+// them up: non-slider ChangeSoundVolume sources, VolumeEqualer and the transition's sound.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void SavedVolume(AudioSource source, bool music, float baseValue)
+    {
+        ChangeSoundVolume v = source.gameObject.AddComponent<ChangeSoundVolume>();
+        v.myAudio = source;
+        v.myBaseValue = baseValue;
+        v.isMusicAudio = music;
+        v.isSoundEffects = !music;
+    }
+
+    static void TitleVolumes()
+    {
+        SavedVolume(options.music.myAudio, true, 1f);
+        VolumeEqualer sounds = options.sound.myAudio.gameObject.AddComponent<VolumeEqualer>();
+        sounds.isSFX = true;
+        sounds.myAudio = options.sound.myAudio;
+    }
+
+    static void MainVolumes(MainScript ms)
+    {
+        SavedVolume(ms.SoundEffects, false, 1f);
+        foreach (AudioSource ambience in new[] { ms.sounds1, ms.sounds2, ms.sounds3, ms.sounds4 }) SavedVolume(ambience, false, 0.5f);
+    }
+
+    // Switched on by the small transition's gag, the sound takes the saved sound volume first.
+    static void TransitionSound(GameObject sound)
+    {
+        sound.AddComponent<changeTransitionVolume>().myAudio = sound.AddComponent<AudioSource>();
+    }
+}
