@@ -99,6 +99,7 @@ public class Host : IDisposable
                     title.ArtistName((int)Number(arg) % 2 == 0 ? "Fernwhistle" : "Placeholder Artist");
                     break;
                 case "snap": title.snapOn((int)Number(arg)); break;
+                case "record": Scenes.menu.stopper.transform.GetChild((int)Number(arg) - 1).GetComponent<RecordSpin>().killer(); break;
                 case "achievements":
                     title.showAchievementsUI();
                     Scenes.Output("-- achievements reported: " + GooglePlayManager.Instance.unlocked.Count + ", shown: " + GooglePlayManager.Instance.achievementsShown);
