@@ -117,6 +117,8 @@ public static partial class Scenes
         TransitionFade t = Prefab<TransitionFade>(small ? "Small Transition" : "Transition Camera");
         t.smolTransition = small;
         t.sound.SetActive(false);
+        // Its blank characters must not answer the main scene's Find("Vicky") and Find("Nym").
+        foreach (Transform c in new[] { t.Lily, t.Vicky, t.Nym }) c.name = "Transition " + c.name;
         return t.gameObject;
     }
 
@@ -363,7 +365,10 @@ public static partial class Scenes
         ms.hashDisgusting = Hashtag("Hashtag Disgusting");
         ms.fire = Prefab("Fire", typeof(FireBehavior));
         ms.rapBeater = Prefab("Rap Beat", typeof(SpriteRenderer), typeof(RapBeat));
-        ms.rapBeater.GetComponent<RapBeat>().speed = 0.68f;
+        RapBeat beat = ms.rapBeater.GetComponent<RapBeat>();
+        beat.speed = 0.68f;
+        beat.part1 = new AudioClip("part1");
+        beat.part2 = new AudioClip("part2");
         ms.LilyIntro = Prefab<Introduction>("Lily Intro").gameObject;
         AddStreams streams = Prefab<AddStreams>("Streams");
         ms.streams = streams.gameObject;
@@ -396,6 +401,7 @@ public static partial class Scenes
             body.simulated = false;
         ms.originalBG.AddComponent<SpriteRenderer>();
         ms.reverb.enabled = false;
+        ms.downShift = 0.05f;
         foreach (Behaviour filter in new Behaviour[] { ms.forwardScript, ms.forwardScript2, ms.forwardScript3, ms.forwardScript4, ms.blurScript, ms.drunkScript })
             filter.enabled = false;
         Off(ms.speedlines, ms.lilyBlood, ms.vickyBlood, ms.youGetStabbed1, ms.youGetStabbed2, ms.youGetStabbed3, ms.LilyEatVicky,
