@@ -29,6 +29,7 @@ public sealed class Play : IDisposable
             else PlayerPrefs.SetInt(kv[0], int.Parse(kv[1]));
         }
         Host = new Host(dir, Lines.Add);
+        Host.Wait(0.5f);
     }
 
     public Play Do(params string[] commands)
