@@ -119,7 +119,14 @@ namespace UnityEngine
         Vector2 force;
         float torque;
 
-        public float rotation { get { return transform.eulerAngles.z; } set { Vector3 e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); } }
+        float angle;
+
+        // As in Unity, the body's angle is not wrapped to [0,360): it follows the transform's z the short way.
+        public float rotation
+        {
+            get { angle += Mathf.DeltaAngle(angle, transform.eulerAngles.z); return angle; }
+            set { angle = value; Vector3 e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); }
+        }
 
         public void AddForce(Vector2 f) { force = force + f; }
         public void AddTorque(float t) { torque += t; }
