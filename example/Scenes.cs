@@ -242,6 +242,7 @@ public static partial class Scenes
         Fill(badges);
 
         BuildPatting(cam);
+        DressTitle(cam);
     }
 
     // Lily on the title: patting, the dress drag and the star bursts.
@@ -279,6 +280,7 @@ public static partial class Scenes
         dress.whichOne = 1;
         dress.sweat1.enableEmission = false;
         dress.sweat2.enableEmission = false;
+        dress.blush.color = new Color(1f, 1f, 1f, 0f);
         for (int i = 1; i <= 5; i++) Obj("Dress " + i, lily).AddComponent<BoxCollider2D>().transform.localPosition = new Vector3(10f, i, 0f);
 
         Stars stars = Add<Stars>("Stars", lily);
@@ -402,6 +404,7 @@ public static partial class Scenes
             ms.knife, ms.lilyBazooka, ms.lilySunglasses, ms.lilyHenshinSprite, ms.vickyMustache, ms.nymMustache, ms.logHolder,
             ms.optionsHolder, ms.eyeMenuThing, ms.autoButton, ms.autoButton2, ms.buttonHolderer, ms.scenerFade.gameObject,
             ms.scenerFadeCG.gameObject, ms.menuFader.gameObject, ms.zoomFade.gameObject, ms.whiteOut.gameObject, ms.snapshotFader.gameObject);
+        DressMain(ms);
     }
 
     static GameObject CGCanvas(string name)
