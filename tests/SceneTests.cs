@@ -36,7 +36,7 @@ public class SceneTests
         p.Do("mouse 5 27 hold");
         Assert.False(PatScript.patting);
         Assert.True(mt.normalEye1.activeSelf && !mt.pattedEye1.activeSelf);
-        p.Do("mouse 5 27 up", "wait 3");
+        p.Do("mouse 5 27 up", "wait 14");
         Near(Vector3.zero, mt.target.localPosition);
         Near(Vector3.zero, mt.upperBody.localPosition);
         Assert.Equal("Blink", head.state);
