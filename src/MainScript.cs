@@ -1188,7 +1188,7 @@ public class MainScript : MonoBehaviour
             }
             else if (Character == 998)
             {
-                newName = "???";
+                newName = "???   ";
                 dialogue.Text = "<v=Vicky>";
             }
             else if (Character == 999)
