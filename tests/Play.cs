@@ -40,7 +40,7 @@ public sealed class Play : IDisposable
     public static MainScript Main { get { return Scenes.main; } }
 
     // Rows of a route that starts at row 2, as every chosen branch does.
-    public static string[] Branch(params string[] rows) { return new[] { "99", "99" }.Concat(rows).ToArray(); }
+    public static string[] Branch(params string[] rows) { return new[] { "99" + new string(',', 14), "99" + new string(',', 14) }.Concat(rows).ToArray(); }
 
     public void Dispose()
     {
