@@ -341,7 +341,9 @@ public static partial class Scenes
         ms.optionsHolder = Obj("Options", canvas);
         options = BuildOptions(ms.optionsHolder.transform, ms.BGM, ms.SoundEffects = Add<AudioSource>("Sound Effects"), ms.dialogue, ms.autoSlider, ms.textBoxHolder.gameObject);
 
-        ms.logPrefab = Prefab<DialogueLogStuff>("Log Entry").gameObject;
+        DialogueLogStuff log = Prefab<DialogueLogStuff>("Log Entry");
+        Off(log.myCharm1, log.myCharm2, log.myCharm3, log.myCharm4, log.myCharm5, log.myCharm6, log.myCharm7);
+        ms.logPrefab = log.gameObject;
         foreach (KeyValuePair<string, int[]> c in Choices)
             typeof(MainScript).GetField(c.Key).SetValue(ms, BuildChoice(c.Key, c.Value));
         EndingStuff board = Prefab<EndingStuff>("Endings Board");
