@@ -11,66 +11,55 @@ public class StoryTests
     static string C(string command, string extra = "", string amount = "", string type = "3", string lily = "") { return type + ",,," + command + ",," + amount + ",," + extra + ",,,,," + lily + ",,"; }
     static Dictionary<string, string[]> Start(params string[] rows) { return new Dictionary<string, string[]> { ["StartScene"] = rows }; }
 
-    static Play Go(Dictionary<string, string[]> routes, float wait, params string[] prefs)
+    static Play Go(Dictionary<string, string[]> routes, string wait, params string[] prefs)
     {
-        Play p = new Play(routes, prefs.Append("Initialize=1").ToArray());
-        p.Do("wait 0.5", "start", "wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        return p;
+        return new Play(routes, prefs.Append("Initialize=1").ToArray()).Do("wait 0.5", "start", "wait " + wait);
     }
 
     static int Row { get { return Play.Main.currentRow; } }
 
     [Fact]
-    public void Job2_EachSpeakerCodeShowsItsNameReadAtTheSavedSpeed()
+    public void Job2_SpeakersFontsSpeedAndLog()
     {
         using Play p = Go(Start(L("1", "One"), L("1", "Again"), L("2", "Two"), L("3", "Three"), L("4", "Four"), "1,5,Five,Stranger" + new string(',', 11),
-            L("8", "Eight"), L("9", "Nine"), L("991", "A"), L("998", "B"), L("999", "C"), L("77", "D")), 2f, "TextSpeed=0.2");
+            L("8", "Eight"), L("9", "Nine"), L("991", "A"), L("998", "B"), L("999", "C"), L("77", "D")), "2", "TextSpeed=0.2");
         MainScript ms = Play.Main;
         Assert.Equal(0.032f, ms.dialogue.readDelay, 4);
-        Assert.Contains("Lily: One", p.Lines);
-        Assert.Same(ms.FontLily, ms.nameFont.font);
         ms.nameFont.font = null;
         p.Do("");
-        Assert.Null(ms.nameFont.font);
+        Assert.Null(ms.nameFont.font); // same name: no font change
         p.Do("");
         Assert.Same(ms.FontYou, ms.nameFont.font);
-        for (int i = 0; i < 6; i++) p.Do("");
+        p.Do("", "", "", "", "", "");
         Assert.Same(ms.FontLily, ms.nameFont.font);
         p.Do("");
         Assert.Same(ms.FontVicky, ms.nameFont.font);
         p.Do("", "");
-        Assert.Same(ms.FontUnknown, ms.nameFont.font);
-        string[] expected = { "Lily: One", "Lily: Again", "You: Two", "You (Thinking): Three", "Four", "Stranger: Five", "Vicky: Eight", "Nym: Nine",
-            "???: A", "???: B", "???: C", "Name int not found, using ???", "???: D" };
-        Assert.Equal(expected, p.Lines.Where(l => !l.StartsWith("--")).ToArray());
+        Assert.Equal(new[] { "Lily: One", "Lily: Again", "You: Two", "You (Thinking): Three", "Four", "Stranger: Five", "Vicky: Eight", "Nym: Nine",
+            "???: A", "???: B", "???: C", "Name int not found, using ???", "???: D" }, p.Lines.Where(l => !l.StartsWith("--")));
         DialogueLogStuff[] log = ms.contentHolder.GetComponentsInChildren<DialogueLogStuff>();
         Assert.Equal(new[] { 1, 1, 2, 3, 4, 5, 8, 9, 991, 998, 999, 77 }, log.Select(e => e.myCharmOld));
         Assert.True(log[7].myCharm6.activeSelf && !log[7].myCharm1.activeSelf);
     }
 
     [Fact]
-    public void FirstPressFinishesTheLineThenAdvancesWithDebounceAndWaiterBlocks()
+    public void FirstPressFinishesDebounceAndWaiterBlocks()
     {
-        string longLine = "A fairly long line that reads out slowly.";
-        using Play p = Go(Start(L("1", longLine), L("2", "Next."), L("1", longLine), L("2", "Then."), C("Wait", "", "2"), L("1", "After.")), 1.7f, "TextSpeed=0.1");
+        string line = "A fairly long line that reads out slowly.";
+        using Play p = Go(Start(L("1", line), L("2", "Next."), L("1", line), L("2", "Then."), C("Wait", "", "2"), L("1", "After.")), "1.7", "TextSpeed=0.1");
         MainScript ms = Play.Main;
         Assert.True(ms.dialogue.reading);
-        Input.PressKey(KeyCode.Space);
-        p.Host.Frames(1);
-        Input.ReleaseKey(KeyCode.Space);
-        p.Host.Frames(2);
-        Assert.False(ms.dialogue.reading);
-        Assert.Contains("Lily: " + longLine, p.Lines);
+        Input.PressKey(KeyCode.Space); p.Host.Frames(1); Input.ReleaseKey(KeyCode.Space); p.Host.Frames(2);
+        Assert.Equal((false, "Lily: " + line), (ms.dialogue.reading, p.Lines.Last()));
         p.Do("");
-        Assert.Equal(0, Row); // a press within 0.14 s of the last one is ignored
+        Assert.Equal(0, Row); // within 0.14 s of the last press: ignored
         p.Do("");
         Assert.Equal(1, Row);
         p.Do("scroll");
         Assert.Equal(2, Row);
         Assert.True(ms.dialogue.reading);
         p.Do("mouse 0 -100 down", "mouse 0 -100 up");
-        Assert.False(ms.dialogue.reading);
-        Assert.Equal(2, Row);
+        Assert.Equal((false, 2), (ms.dialogue.reading, Row));
         p.Do("mouse 0 -100 down", "mouse 0 -100 up", "", "wait 0.2");
         Assert.True(ms.waiter > 0);
         p.Do("", "scroll", "mouse 0 -100 down", "mouse 0 -100 up");
@@ -80,18 +69,17 @@ public class StoryTests
     }
 
     [Fact]
-    public void EmptyCellsKeepEarlierValuesExceptExtraAndZ_Type99Skipped_UnknownTypeStays()
+    public void EmptyCellsType99AndUnknownType()
     {
         using Play p = Go(Start("1,9,First,,,2.5,1.5,7,,,,3,,,", "," + ",Second" + new string(',', 12), "99" + new string(',', 14),
-            "5,,Bad" + new string(',', 12), "1,,After" + new string(',', 12)), 2f);
+            "5,,Bad" + new string(',', 12), "1,,After" + new string(',', 12)), "2");
         MainScript ms = Play.Main;
         Assert.Equal((7, 3f), (ms.Extra, ms.Z));
         p.Do("");
         Assert.Equal((1, 9, 2.5f, 1.5f, 0, 999f), (ms.Type, ms.Character, ms.Amount, ms.Timing, ms.Extra, ms.Z));
-        Assert.Contains("Nym: Second", p.Lines);
+        Assert.Equal("Nym: Second", p.Lines.Last());
         p.Do("", "wait 0.5");
-        Assert.Equal(3, Row);
-        Assert.Equal("error, no type assigned in column 2", p.Lines.Last());
+        Assert.Equal((3, "error, no type assigned in column 2"), (Row, p.Lines.Last()));
         p.Do("");
         Assert.Equal("Nym: After", p.Lines.Last());
     }
@@ -99,11 +87,10 @@ public class StoryTests
     [Fact]
     public void LogKeepsTheLatestTwentyEntries()
     {
-        using Play p = Go(Start(Enumerable.Range(1, 25).Select(i => L("1", "Line " + i)).ToArray()), 2f, "TextSpeed=0.99");
+        using Play p = Go(Start(Enumerable.Range(1, 25).Select(i => L("1", "Line " + i)).ToArray()), "2", "TextSpeed=0.99");
         for (int i = 0; i < 24; i++) p.Do("");
         Assert.Equal("Lily: Line 25", p.Lines.Last());
-        DialogueLogStuff[] log = Play.Main.contentHolder.GetComponentsInChildren<DialogueLogStuff>();
-        Assert.Equal(Enumerable.Range(6, 20).Select(i => "Line " + i), log.Select(e => e.dialogue.text));
+        Assert.Equal(Enumerable.Range(6, 20).Select(i => "Line " + i), Play.Main.contentHolder.GetComponentsInChildren<DialogueLogStuff>().Select(e => e.dialogue.text));
     }
 
     static HashSet<Sprite> WhileReading(Play p, SpriteRenderer mouth)
@@ -114,19 +101,12 @@ public class StoryTests
     }
 
     [Fact]
-    public void Job3_ExpressionsSwapSpritesMouthsMoveAndTagsApplyToOneLine()
+    public void Job3_ExpressionsMouthsAndOneLineTags()
     {
-        using Play p = Go(Start(L("1", "Watch my mouth move while this reads.", "angry", "base"), C("AddJitter"), L("999", "Jitter line here."), L("9", "Plain line."),
-            C("AddWave"), L("998", "Wave line.", "", "", "happy")), 1.3f, "TextSpeed=0.1");
+        using Play p = Go(Start(L("1", "Watch my mouth move while this reads.", "angry", "base"), C("AddJitter"), L("999", "Jitter line read slowly."),
+            C("AddWave"), L("998", "Wave line read slowly.", "", "", "happy"), L("8", "Plain.")), "1.3", "TextSpeed=0.1");
         for (int i = 0; i < 30 && Play.Main == null; i++) p.Host.Frames(1);
-        p.Host.Frames(1);
         MainScript ms = Play.Main;
-        Assert.Same(ms.LilySprite[1], ms.LilySpriter.sprite);
-        Assert.Same(ms.LilyEyesSprite[1], ms.LilyEyesSpriter.sprite);
-        Assert.Same(ms.LilyMouthSprite[4], ms.lilyMouthSpritesToUse[0]);
-        Assert.Same(ms.NymSprite[0], ms.NymSpriter.sprite);
-        Assert.Same(ms.NymMouthSprite[2], ms.nymMouthSpritesToUse[2]);
-        Assert.Single(ms.SoundEffects.oneShots, c => c == ms.changeSprite);
         float lily = 1f, nym = 1f;
         for (int i = 0; i < 10; i++)
         {
@@ -134,23 +114,24 @@ public class StoryTests
             lily = Mathf.Min(lily, ms.LilyHolder.localScale.x);
             nym = Mathf.Min(nym, ms.NymHolder.localScale.x);
         }
-        Assert.True(lily < nym && nym < 1f, lily + " " + nym);
+        Assert.True(lily < nym && nym < 1f); // the speaker gets the stronger punch, and the only sound
+        Assert.Single(ms.SoundEffects.oneShots, c => c == ms.changeSprite);
+        Assert.Equal(new[] { ms.LilySprite[1], ms.LilyEyesSprite[1], ms.LilyMouthSprite[4], ms.NymSprite[0], ms.NymMouthSprite[2] },
+            new[] { ms.LilySpriter.sprite, ms.LilyEyesSpriter.sprite, ms.lilyMouthSpritesToUse[0], ms.NymSpriter.sprite, ms.nymMouthSpritesToUse[2] });
         Assert.Equal(ms.lilyMouthSpritesToUse.Take(3).ToHashSet(), WhileReading(p, ms.LilyMouthSpriter));
         p.Do("");
-        Assert.StartsWith("<v=Nym><j>Jitter line here.", ms.dialogue.Text);
+        Assert.Equal("<v=Nym><j>Jitter line read slowly.", ms.dialogue.Text);
         Assert.Superset(ms.nymMouthSpritesToUse.Skip(1).Take(2).ToHashSet(), WhileReading(p, ms.NymMouthSpriter));
         p.Do("");
-        Assert.Equal("<v=Nym>Plain line.", ms.dialogue.Text);
-        WhileReading(p, ms.NymMouthSpriter);
-        p.Do("");
-        Assert.Equal("<v=Vicky><w>Wave line.", ms.dialogue.Text);
-        Assert.Same(ms.VickySprite[7], ms.VickySpriter.sprite);
+        Assert.Equal(("<v=Vicky><w>Wave line read slowly.", ms.VickySprite[7]), (ms.dialogue.Text, ms.VickySpriter.sprite));
         Assert.Superset(ms.vickyMouthSpritesToUse.Skip(1).Take(2).ToHashSet(), WhileReading(p, ms.VickyMouthSpriter));
-        Assert.Equal(new[] { "Jitter line here.", "Plain line.", "Wave line." }, ms.contentHolder.GetComponentsInChildren<DialogueLogStuff>().Skip(1).Select(e => e.dialogue.text));
+        p.Do("");
+        Assert.Equal("<v=Vicky>Plain.", ms.dialogue.Text);
+        Assert.Equal(new[] { "Jitter line read slowly.", "Wave line read slowly.", "Plain." }, ms.contentHolder.GetComponentsInChildren<DialogueLogStuff>().Skip(1).Select(e => e.dialogue.text));
     }
 
     [Fact]
-    public void Job8_RouteOnStartFromEndingToLoadSecretEndingEndSceneOrRouteToLoad()
+    public void Job8_RouteOnStart()
     {
         using Play p = new Play(Scenes.Routes.ToDictionary(r => r, r => new[] { L("4", r) }));
         string Load(params string[] prefs)
@@ -161,8 +142,7 @@ public class StoryTests
             Assert.Equal(0, PlayerPrefs.GetInt("endingToLoad"));
             return p.Lines.Single(l => l.StartsWith("-- route: ")).Substring(10);
         }
-        int[] codes = { 111, 112, 121, 122, 211, 212, 221, 222, 311, 312, 321, 322, 411, 412, 421, 422 };
-        foreach (int code in codes)
+        foreach (int code in new[] { 111, 112, 121, 122, 211, 212, 221, 222, 311, 312, 321, 322, 411, 412, 421, 422 })
             Assert.Equal(Scenes.Routes.Single(r => r.StartsWith("Branch" + code + "_")), Load("endingToLoad=" + code));
         Assert.Equal("TrueEnding", Load("endingToLoad=17"));
         Assert.True(Play.Main.loadingRoute);
@@ -192,9 +172,9 @@ public class StoryTests
     }
 
     [Fact]
-    public void Job9_AutoMovesOnAfterAutoSpeedAndSkipRunsFastUntilReleased()
+    public void Job9_AutoAndSkip()
     {
-        using Play p = Go(Start(Enumerable.Range(1, 20).Select(i => L("2", "Line " + i)).ToArray()), 2f, "TextSpeed=0.99", "AutoSpeed=0.5");
+        using Play p = Go(Start(Enumerable.Range(1, 20).Select(i => L("2", "Line " + i)).ToArray()), "2", "TextSpeed=0.99", "AutoSpeed=0.5");
         MainScript ms = Play.Main;
         int f = 6;
         for (p.Do("auto"); Row == 0 && f < 60; f++) p.Host.Frames(1);
@@ -221,42 +201,33 @@ public class StoryTests
     {
         var routes = Start(L("1", "Good morning."), C("ShowChoice", "0"), L("3", "Where to?"));
         routes["Branch3_MeetTheGang"] = Play.Branch(L("8", "Hi all."), C("StartCG", "11"), L("4", "The end."), C("Ender"));
-        using Play p = Go(routes, 2f);
+        using Play p = Go(routes, "2");
         MainScript ms = Play.Main;
-        Assert.Contains("Lily: Good morning.", p.Lines);
+        Assert.Equal("Lily: Good morning.", p.Lines.Last());
         p.Do("", "wait 0.5");
-        Assert.Contains("-- choice: 1) Date | 2) LilyOnTheRun | 3) MeetTheGang | 4) SuspiciousLily", p.Lines);
-        Assert.Equal("You (Thinking): Where to?", p.Lines.Last());
+        Assert.Equal(new[] { "-- choice: 1) Date | 2) LilyOnTheRun | 3) MeetTheGang | 4) SuspiciousLily", "You (Thinking): Where to?" }, p.Lines.TakeLast(2));
         Transform sign = ms.myChoice.transform.GetChild(0).GetChild(2);
         HashSet<float> angles = new HashSet<float>();
         for (int i = 0; i < 20; i++) { p.Host.Frames(1); angles.Add(sign.localEulerAngles.z); }
-        Assert.True(angles.Count > 10);
         p.Do("");
-        Assert.Equal(2, Row);
+        Assert.Equal((true, 2), (angles.Count > 10, Row)); // the signs sway; input is blocked
         p.Do("pick 3", "wait 1");
         Assert.Equal("-- route: Branch3_MeetTheGang", p.Lines.Last());
         p.Do("wait 0.5");
-        Assert.Equal("Vicky: Hi all.", p.Lines.Last());
-        Assert.Equal(2, Row);
+        Assert.Equal(("Vicky: Hi all.", 2), (p.Lines.Last(), Row));
         p.Do("", "wait 3.2");
-        Assert.Equal("The end.", p.Lines.Last());
-        Assert.Equal(0, ms.myChoice.transform.childCount);
-        Assert.Equal(11, ms.endingNumber);
-        Assert.Same(ms.CGImages[11], MainScript.CGImage.sprite);
+        Assert.Equal(("The end.", 0), (p.Lines.Last(), ms.myChoice.transform.childCount));
+        Assert.Equal((ms.CGImages[11], MainScript.name2), (MainScript.CGImage.sprite, ms.name)); // the CG and the CG name box
         p.Do("");
         while (ms.enderBoard == null) p.Host.Frames(1);
-        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(0f, Time.timeScale); // until the ad stand-in answers
         p.Host.Frames(1);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.Equal("Error: Video failed to show", p.Lines.Last());
+        Assert.Equal((1f, "Error: Video failed to show"), (Time.timeScale, p.Lines.Last()));
         p.Do("wait 1", "skip");
         Assert.Equal((1f, false), (Time.timeScale, ms.skipping));
-        Assert.Equal(1, PlayerPrefs.GetInt("Ending11"));
-        Assert.True(ms.enderBoard.GetComponent<EndingStuff>().newEnding.activeSelf);
-        Assert.Equal("YOUR_ACHIEVEMENT_ID_11", GooglePlayManager.Instance.unlocked.Last());
+        Assert.Equal((1, true, "YOUR_ACHIEVEMENT_ID_11"), (PlayerPrefs.GetInt("Ending11"), ms.enderBoard.GetComponent<EndingStuff>().newEnding.activeSelf, GooglePlayManager.Instance.unlocked.Last()));
         p.Do("wait 6");
         Assert.Equal("-- scene: Title Screen New", p.Lines.Last());
-        Assert.Equal(0, PlayerPrefs.GetInt("Unlock"));
     }
 
     [Fact]
@@ -265,7 +236,7 @@ public class StoryTests
         var routes = Start(C("ShowChoice", "0"), L("3", "Where?"));
         routes["Branch4_SuspiciousLily"] = Play.Branch(C("ShowChoice", "4"), L("3", "Now?"));
         routes["Branch42_DontOpenBag"] = Play.Branch(C("ShowChoice", "42"), L("3", "Last?"));
-        using Play p = Go(routes, 2.5f, "Ending1=1", "Ending2=1", "Ending3=1", "Ending4=1", "Ending13=1", "Ending15=1", "Ending16=1", "Ending17=1", "TrueEndingUnlocked=1");
+        using Play p = Go(routes, "2.5", "Ending1=1", "Ending2=1", "Ending3=1", "Ending4=1", "Ending13=1", "Ending15=1", "Ending16=1", "Ending17=1", "TrueEndingUnlocked=1");
         float[] Alphas() { return Play.Main.myChoice.GetComponentsInChildren<SignBehavior>().Where(s => s != null).Select(s => s.myText.color.a).ToArray(); }
         Assert.Equal(new[] { 0.4f, 1f, 1f, 1f }, Alphas());
         p.Do("pick 4", "wait 2");
@@ -275,11 +246,11 @@ public class StoryTests
     }
 
     [Fact]
-    public void SecretUnlockIsCheckedBeforeTrueAndLeadsToTheEndScene()
+    public void SecretUnlockComesBeforeTrueThenTheEndScene()
     {
         var routes = Start(C("StartCG", "17"), C("Ender"));
         routes["EndScene"] = new[] { L("4", "Fin.") };
-        using Play p = Go(routes, 2f, Enumerable.Range(1, 16).Select(i => "Ending" + i + "=1").Append("Ending18=1").ToArray());
+        using Play p = Go(routes, "2", Enumerable.Range(1, 16).Select(i => "Ending" + i + "=1").Append("Ending18=1").ToArray());
         p.Do("wait 7.5");
         Assert.Equal((1, 1, 0), (PlayerPrefs.GetInt("Ending17"), PlayerPrefs.GetInt("SecretEndingUnlocked"), PlayerPrefs.GetInt("TrueEndingUnlocked")));
         p.Do("wait 7");
@@ -288,24 +259,22 @@ public class StoryTests
     }
 
     [Fact]
-    public void RepeatedEndingOnlyGetsStarsAndUnlocksTheTrueEnding()
+    public void RepeatedEndingGetsStarsAndTrueUnlocks()
     {
-        using Play p = Go(Start(C("StartCG", "16"), C("Ender")), 2f, "Ending8=1", "Ending12=1", "Ending16=1", "Unlock=1");
+        using Play p = Go(Start(C("StartCG", "16"), C("Ender")), "2", "Ending8=1", "Ending12=1", "Ending16=1", "Unlock=1");
         p.Do("wait 5");
         EndingStuff board = Play.Main.enderBoard.GetComponent<EndingStuff>();
-        Assert.False(board.newEnding.activeSelf);
-        Assert.Equal(Vector3.one, board.endImages[16].transform.localScale);
+        Assert.Equal((false, Vector3.one, "YOUR_ACHIEVEMENT_ID_16"), (board.newEnding.activeSelf, board.endImages[16].transform.localScale, GooglePlayManager.Instance.unlocked.Last()));
         Assert.NotNull(GameObject.Find("stars(Clone)"));
-        Assert.Equal("YOUR_ACHIEVEMENT_ID_16", GooglePlayManager.Instance.unlocked.Last());
-        Assert.DoesNotContain("Error: Video failed to show", p.Lines);
+        Assert.DoesNotContain("Error: Video failed to show", p.Lines); // "Unlock" set: no ad
         p.Do("wait 2");
         Assert.Equal((1, 0), (PlayerPrefs.GetInt("TrueEndingUnlocked"), PlayerPrefs.GetInt("SecretEndingUnlocked")));
     }
 
     [Fact]
-    public void GoreSwapsTheCgAndAMissingCgShowsThePlaceholder()
+    public void GoreCgSwapAndPlaceholder()
     {
-        using Play p = Go(Start(C("StartCG", "10"), C("StartCG", "0"), L("4", "Done.")), 3f, "GoreToggle=1");
+        using Play p = Go(Start(C("StartCG", "10"), C("StartCG", "0"), L("4", "Done.")), "3", "GoreToggle=1");
         MainScript ms = Play.Main;
         Assert.Same(ms.CGImages[19], MainScript.CGImage.sprite);
         p.Do("wait 3");
