@@ -117,7 +117,7 @@ public class Host : IDisposable
         }
         catch (Exception e) when (e is NullReferenceException || e is ArgumentOutOfRangeException || e is IndexOutOfRangeException || e is FormatException)
         {
-            Scenes.Output("not possible here: " + line);
+            Scenes.Output("not possible here: " + line + " (" + e.GetType().Name + ": " + e.Message + ")");
             return;
         }
         Wait(0.2f);
