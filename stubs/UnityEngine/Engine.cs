@@ -54,7 +54,7 @@ namespace UnityEngine
             T result;
             try { result = build(); }
             finally { building--; }
-            if (building == 0) foreach (GameObject go in roots.ToArray()) Activate(go);
+            if (building == 0) foreach (GameObject go in roots.ToArray()) Refresh(go);
             return result;
         }
 
@@ -201,8 +201,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        internal static void Activate(GameObject go) { Refresh(go); }
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 

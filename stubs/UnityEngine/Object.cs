@@ -44,7 +44,7 @@ namespace UnityEngine
             GameObject clone = Cloner.Clone(original is Component c ? c.gameObject : (GameObject)(Object)original);
             clone.transform.position = position;
             clone.transform.rotation = rotation;
-            Engine.Activate(clone);
+            Engine.Refresh(clone);
             return original is Component oc ? (T)(Object)clone.GetComponent(oc.GetType()) : (T)(Object)clone;
         }
 
