@@ -3299,7 +3299,7 @@ public class MainScript : MonoBehaviour
         nextLine();
         Destroy(introThing);
         whiteOut.DOFade(0f, 0.4f);
-        BGM.DOFade(1f, 0.4f);
+        BGM.DOFade(PlayerPrefs.GetFloat("MusicVolume"), 0.4f);
         Invoke("LILYENTRANCE6", 0.4f);
     }
 
@@ -3614,7 +3614,7 @@ public class MainScript : MonoBehaviour
         PlayerPrefs.SetInt("Music13", 1);
         BGM.clip = Epic2;
         BGM.Play();
-        BGM.DOFade(1f, 2f);
+        BGM.DOFade(PlayerPrefs.GetFloat("MusicVolume"), 2f);
         musicStuff("Fractal of Hope");
         Invoke("endTimeMachine3", 3f);
     }

@@ -32,7 +32,7 @@ public class StageTests
             C("BGChange", extra: "3"), C("PlaySoundEffect", "Squish", "1", "", "5"), C("ReverbOn"), C("BazookaOn"),
             C("MustachesOn"), C("MustachesOff"), C("DayBushesOn"), C("NightBushesOnInstant"), C("PoliceSirens"),
             C("HashtagLoveyDovey"), C("BurnBag"), C("Smoke"), C("SmokeKill"), C("RapBeat"), M("Beat"),
-            C("EndRapBeat"), C("LILYENTRANCE"), C("SmallTransition"), C("WaitNoEnd"), M("Covered"), M("End") });
+            C("EndRapBeat"), C("LILYENTRANCE"), C("SmallTransition"), C("WaitNoEnd"), M("Covered"), M("End") }, "set music 0.6");
         MainScript ms = Play.Main;
         p.Do("wait 6");
         Assert.Equal("Beat", p.Lines.Last());
@@ -45,6 +45,7 @@ public class StageTests
         Assert.Null(GameObject.Find("Rap Beat(Clone)"));
         Assert.True(ms.introThing == null);
         Assert.Equal("Covered", p.Lines.Last());
+        Assert.Equal(0.6f, ms.BGM.volume, 3);
         Assert.Equal(1, ms.waiter);
         p.Do("wait 5");
         Assert.Equal("End", p.Lines.Last());
