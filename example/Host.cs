@@ -30,7 +30,14 @@ public class Host : IDisposable
         Engine.sceneLoaded -= OnScene;
     }
 
-    void OnLog(string message, string stack, LogType type) { Scenes.Output(type == LogType.Log ? message : type + ": " + message); }
+    // A message the same as the one logged just before it is printed once, as Unity's console collapses repeats.
+    string lastLog;
+    void OnLog(string message, string stack, LogType type)
+    {
+        string text = type == LogType.Log ? message : type + ": " + message;
+        if (text != lastLog) Scenes.Output(text);
+        lastLog = text;
+    }
     void OnQuit() { quit = true; }
     void OnScene(string name) { Scenes.Output("-- scene: " + name); }
 
@@ -99,7 +106,11 @@ public class Host : IDisposable
                     title.ArtistName((int)Number(arg) % 2 == 0 ? "Fernwhistle" : "Placeholder Artist");
                     break;
                 case "snap": title.snapOn((int)Number(arg)); break;
-                case "record": Scenes.menu.stopper.transform.GetChild((int)Number(arg) - 1).GetComponent<RecordSpin>().killer(); break;
+                case "record":
+                    RecordSpin record = Scenes.menu.stopper.transform.GetChild((int)Number(arg) - 1).GetComponent<RecordSpin>();
+                    if (!record.gameObject.activeInHierarchy) { Scenes.Output("not possible here: " + line + " (the record is hidden)"); return; }
+                    record.killer();
+                    break;
                 case "achievements":
                     title.showAchievementsUI();
                     Scenes.Output("-- achievements reported: " + GooglePlayManager.Instance.unlocked.Count + ", shown: " + GooglePlayManager.Instance.achievementsShown);

@@ -1,5 +1,6 @@
 // The scenes' sound sources that take the saved volumes when they wake, as the scene files set
-// them up: non-slider ChangeSoundVolume sources, VolumeEqualer and the transition's sound.
+// them up: non-slider ChangeSoundVolume sources (master and voices too), VolumeEqualer and the
+// transition's sound.
 using UnityEngine;
 
 public static partial class Scenes
@@ -13,8 +14,18 @@ public static partial class Scenes
         v.isSoundEffects = !music;
     }
 
+    // The saved master volume and voice mute, taken when the scene starts, not when Options opens.
+    static void SavedMasterAndVoices()
+    {
+        Add<ChangeSoundVolume>("Saved Master Volume").isMasterVolume = true;
+        ChangeSoundVolume voices = Add<ChangeSoundVolume>("Saved Voices");
+        voices.isVoices = true;
+        voices.myAudio = options.voices.myAudio;
+    }
+
     static void TitleVolumes()
     {
+        SavedMasterAndVoices();
         SavedVolume(options.music.myAudio, true, 1f);
         VolumeEqualer sounds = options.sound.myAudio.gameObject.AddComponent<VolumeEqualer>();
         sounds.isSFX = true;
@@ -23,6 +34,7 @@ public static partial class Scenes
 
     static void MainVolumes(MainScript ms)
     {
+        SavedMasterAndVoices();
         SavedVolume(ms.SoundEffects, false, 1f);
         foreach (AudioSource ambience in new[] { ms.sounds1, ms.sounds2, ms.sounds3, ms.sounds4 }) SavedVolume(ambience, false, 0.5f);
     }

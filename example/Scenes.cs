@@ -217,10 +217,11 @@ public static partial class Scenes
         menu.myStuff = new RectTransform[0];
         Fill(menu);
         Off(menu.options, menu.endings, menu.gallery, menu.credits, menu.music, menu.artContest, menu.fader.gameObject);
-        for (int i = 1; i <= 3; i++)
+        for (int i = 1; i <= 14; i++)
         {
             RecordSpin record = Add<RecordSpin>("Record " + i, menu.stopper.transform);
             record.myRecord = record.transform;
+            record.gameObject.AddComponent<MusicBlocker>().whichOne = i;
         }
         options = BuildOptions(menu.options.transform, bgm, Add<AudioSource>("Sounds"), null, null, null);
         TitleVolumes();
@@ -239,7 +240,6 @@ public static partial class Scenes
             check.myImage = Obj("Image", check.transform, false);
             if (i == 17) check.myImage2 = Obj("Gore Image", check.transform, false);
         }
-        for (int i = 1; i <= 14; i++) Add<MusicBlocker>("Music Blocker " + i, menu.music.transform).whichOne = i;
         Add<DestoryIfUnlocked>("Unlock Button", menu.transform);
         EndingStuff badges = Add<EndingStuff>("Ending Badges", menu.endings.transform);
         badges.isTitle = true;
@@ -273,7 +273,8 @@ public static partial class Scenes
         }
         Fill(intro);
         Off(intro.newBow1, intro.newBow2);
-        MoveTarget2 follower = Add<MoveTarget2>("Follower", lily);
+        // Intro.Part3 switches on what its target carries, so MoveTarget2 sits beside MoveTarget.
+        MoveTarget2 follower = target.gameObject.AddComponent<MoveTarget2>();
         follower.target = target.transform;
         follower.thisCam = cam;
         Fill(follower);
@@ -380,7 +381,7 @@ public static partial class Scenes
         ms.streams = streams.gameObject;
         ms.endingFlyer = Prefab<EndingChooser>("Flyer", f =>
         {
-            f.myTransform = Obj("Picture", f.transform).transform;
+            f.myTransform = f.transform;
             f.myList = new GameObject[22];
             for (int i = 0; i < 22; i++) f.myList[i] = Obj("Flyer " + i, f.myTransform, false);
         }).gameObject;

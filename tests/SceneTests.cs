@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -17,14 +18,13 @@ public class SceneTests
         p.Do("wait 5");
         Intro intro = Get<Intro>("Intro");
         MoveTarget mt = Get<MoveTarget>("Target");
-        MoveTarget2 follower = Get<MoveTarget2>("Follower");
+        MoveTarget2 follower = Get<MoveTarget2>("Target");
         Animator head = Get<IdleAnimations>("Idle").headAnimator;
         Assert.True(mt.moveTargetOn);
         Assert.All(intro.limiters2, l => Assert.True(l.GetComponent<HingeJoint2D>().useLimits));
         Assert.True(intro.newBow1.activeSelf && !intro.oldBow1.activeSelf);
         Assert.Equal(27.1f, intro.Lily.position.y, 2);
 
-        follower.SendMessage("turnOn");
         head.state = null;
         p.Do("mouse -0.9 26.2 down", "mouse 0.9 28 hold", "wait 8");
         Assert.True(PatScript.patting);
@@ -40,6 +40,7 @@ public class SceneTests
         Near(Vector3.zero, mt.target.localPosition);
         Near(Vector3.zero, mt.upperBody.localPosition);
         Assert.Equal("Blink", head.state);
+        Assert.DoesNotContain(p.Lines.Zip(p.Lines.Skip(1)), pair => pair.First == pair.Second);
 
         Stars stars = Get<Stars>("Stars");
         p.Do("mouse 0 27.1 down");

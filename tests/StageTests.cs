@@ -95,6 +95,23 @@ public class StageTests
     }
 
     [Fact]
+    public void TimeMachineLaunchesFlyersUntilStopTimeMachineClearsThem()
+    {
+        using Play p = Start(new[] { C("TimeMachine"), M("Flyers"), C("StopTimeMachine"), M("Stopped") }, "set music 0.6");
+        MainScript ms = Play.Main;
+        p.Do("wait 16");
+        Assert.Equal("Flyers", p.Lines.Last());
+        Assert.Same(ms.Epic2, ms.BGM.clip);
+        Assert.Equal(0.6f, ms.BGM.volume, 3);
+        Assert.NotEmpty(ms.charaCam.GetComponentsInChildren<EndingChooser>());
+        p.Do("", "wait 0.5");
+        Assert.Equal("Stopped", p.Lines.Last());
+        Assert.Empty(ms.charaCam.GetComponentsInChildren<EndingChooser>());
+        Assert.Equal(8, ms.charaCam.transform.childCount);
+        Clean(p);
+    }
+
+    [Fact]
     public void ChangeBgmRewritesTitlesAndReportsAnUnknownName()
     {
         using Play p = Start(new[] {

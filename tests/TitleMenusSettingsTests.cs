@@ -26,7 +26,7 @@ public class TitleMenusSettingsTests
     [Fact]
     public void TitleWritesDefaultsOpensSwitchesAndClosesPanelsAndStartsThroughTheTransition()
     {
-        using var p = new Play(Lines);
+        using var p = new Play(Lines, "Music2=1");
         TitleScreenMenu m = Scenes.menu;
         p.Do("wait 0.1");
         foreach (string k in new[] { "AutoSpeed", "MasterVolume", "SoundVolume", "MusicVolume" }) Assert.Equal(1f, PlayerPrefs.GetFloat(k));
@@ -164,12 +164,17 @@ public class TitleMenusSettingsTests
     {
         var routes = new Dictionary<string, string[]> { { "StartScene", new[] { Row("1", "1", "Hello"), Row("2", "", "", "Shake", "0.5"),
             Row("2", "", "", "SmallTransition"), Row("2", "", "", "WaitNoEnd"), Row("1", "1", "Behind") } } };
-        using var p = new Play(routes, "Initialize=1", "MusicVolume=0.5", "SoundVolume=0.25");
+        using var p = new Play(routes, "Initialize=1", "MusicVolume=0.5", "SoundVolume=0.25", "MasterVolume=0.6", "PlayVoices=1");
         p.Do("wait 0.1");
         Assert.Equal(0.5f, Scenes.options.music.myAudio.volume);
         Assert.Equal(0.25f, Scenes.options.sound.myAudio.volume);
+        Assert.Equal(0.6f, AudioListener.volume);
+        Assert.True(Scenes.options.voices.myAudio.mute);
+        AudioListener.volume = 1f;
         p.Do("start", "wait 2");
         MainScript ms = Play.Main;
+        Assert.Equal(0.6f, AudioListener.volume);
+        Assert.True(Scenes.options.voices.myAudio.mute);
         Assert.Equal(0.25f, ms.SoundEffects.volume);
         Assert.Equal(0.125f, ms.sounds1.volume);
         p.Do("", "wait 1.5");
@@ -183,7 +188,7 @@ public class TitleMenusSettingsTests
     public void TitleExtrasShowWhatWasSeenWithGoreSwapsAndReplayAnEnding()
     {
         var routes = new Dictionary<string, string[]> { { "Branch111_ConfessAlien", new[] { Row("1", "1", "From the start") } } };
-        using var p = new Play(routes, "Ending1=1", "Ending2=1", "Snapshot17=1", "Snapshot3=1", "Music2=1", "TrueEndingUnlocked=1");
+        using var p = new Play(routes, "Ending1=1", "Ending2=1", "Snapshot17=1", "Snapshot3=1", "Music1=1", "Music3=1", "TrueEndingUnlocked=1");
         TitleScreenMenu m = Scenes.menu;
         TitleScript title = Scenes.title;
         p.Do("panel Endings", "wait 0.2");
@@ -201,13 +206,13 @@ public class TitleMenusSettingsTests
         Assert.True(Shown(Badge("Snapshot", 3), "Image"));
         Assert.False(Shown(Badge("Snapshot", 4), "Image"));
         p.Do("panel Music", "wait 0.3");
-        Assert.False(Under<MusicBlocker>(m.music, "Music Blocker 1").gameObject.activeSelf);
-        Assert.True(Under<MusicBlocker>(m.music, "Music Blocker 2").gameObject.activeSelf);
+        RecordSpin[] records = m.stopper.GetComponentsInChildren<RecordSpin>();
+        Assert.Equal(new[] { true, false, true, false }, records.Take(4).Select(r => r.gameObject.activeSelf));
         Assert.NotNull(GameObject.Find("Unlock Button"));
 
-        RecordSpin[] records = m.stopper.GetComponentsInChildren<RecordSpin>();
-        p.Do("record 1", "wait 0.5", "record 3");
-        Assert.Equal(new[] { false, false, true }, records.Select(r => r.goer));
+        p.Do("record 1", "wait 0.5", "record 2", "record 3");
+        Assert.Contains("not possible here: record 2 (the record is hidden)", p.Lines);
+        Assert.Equal(new[] { false, false, true }, records.Take(3).Select(r => r.goer));
         Assert.NotEqual(0f, records[0].myRecord.localEulerAngles.z);
 
         p.Do("cg 10");
