@@ -285,6 +285,18 @@ namespace DG.Tweening
             return DOTween.Add(new Tweener(target, get, set, to, duration, snapping));
         }
 
+        // One axis (0 for x, 1 for y) of a vector property; the others keep their values.
+        private static Tweener Axis(object target, Func<Vector3> get, Action<Vector3> set, int axis, float endValue,
+            float duration, bool snapping = false)
+        {
+            return Make(target, () => new[] { axis == 0 ? get().x : get().y }, v =>
+            {
+                Vector3 p = get();
+                if (axis == 0) p.x = v[0]; else p.y = v[0];
+                set(p);
+            }, new[] { endValue }, duration, snapping);
+        }
+
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             return Make(target, () => A(target.position), v => target.position = V3(v), A(endValue), duration, snapping);
@@ -297,22 +309,12 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Make(target, () => new[] { target.localPosition.x }, v =>
-            {
-                Vector3 p = target.localPosition;
-                p.x = v[0];
-                target.localPosition = p;
-            }, new[] { endValue }, duration, snapping);
+            return Axis(target, () => target.localPosition, v => target.localPosition = v, 0, endValue, duration, snapping);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Make(target, () => new[] { target.localPosition.y }, v =>
-            {
-                Vector3 p = target.localPosition;
-                p.y = v[0];
-                target.localPosition = p;
-            }, new[] { endValue }, duration, snapping);
+            return Axis(target, () => target.localPosition, v => target.localPosition = v, 1, endValue, duration, snapping);
         }
 
         private static Tweener.Kind RotateKind(RotateMode mode)
@@ -344,22 +346,12 @@ namespace DG.Tweening
 
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)
         {
-            return Make(target, () => new[] { target.localScale.x }, v =>
-            {
-                Vector3 s = target.localScale;
-                s.x = v[0];
-                target.localScale = s;
-            }, new[] { endValue }, duration);
+            return Axis(target, () => target.localScale, v => target.localScale = v, 0, endValue, duration);
         }
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
-            return Make(target, () => new[] { target.localScale.y }, v =>
-            {
-                Vector3 s = target.localScale;
-                s.y = v[0];
-                target.localScale = s;
-            }, new[] { endValue }, duration);
+            return Axis(target, () => target.localScale, v => target.localScale = v, 1, endValue, duration);
         }
 
         public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
@@ -388,22 +380,12 @@ namespace DG.Tweening
 
         public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
         {
-            return Make(target, () => new[] { target.anchoredPosition.x }, v =>
-            {
-                Vector2 p = target.anchoredPosition;
-                p.x = v[0];
-                target.anchoredPosition = p;
-            }, new[] { endValue }, duration, snapping);
+            return Axis(target, () => target.anchoredPosition, v => target.anchoredPosition = v, 0, endValue, duration, snapping);
         }
 
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
         {
-            return Make(target, () => new[] { target.anchoredPosition.y }, v =>
-            {
-                Vector2 p = target.anchoredPosition;
-                p.y = v[0];
-                target.anchoredPosition = p;
-            }, new[] { endValue }, duration, snapping);
+            return Axis(target, () => target.anchoredPosition, v => target.anchoredPosition = v, 1, endValue, duration, snapping);
         }
 
         private static Color WithAlpha(Color c, float a)
