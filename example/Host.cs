@@ -108,7 +108,7 @@ public class Host : IDisposable
                 case "snap": title.snapOn((int)Number(arg)); break;
                 case "record":
                     RecordSpin record = Scenes.menu.stopper.transform.GetChild((int)Number(arg) - 1).GetComponent<RecordSpin>();
-                    if (!record.gameObject.activeInHierarchy) { Scenes.Output("not possible here: " + line + " (the record is hidden)"); return; }
+                    if (!record.myRecord.gameObject.activeInHierarchy) { Scenes.Output("not possible here: " + line + " (the record is hidden)"); return; }
                     record.killer();
                     break;
                 case "achievements":

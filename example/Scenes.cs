@@ -217,11 +217,13 @@ public static partial class Scenes
         menu.myStuff = new RectTransform[0];
         Fill(menu);
         Off(menu.options, menu.endings, menu.gallery, menu.credits, menu.music, menu.artContest, menu.fader.gameObject);
+        menu.stopper.transform.SetParent(menu.music.transform);
         for (int i = 1; i <= 14; i++)
         {
             RecordSpin record = Add<RecordSpin>("Record " + i, menu.stopper.transform);
-            record.myRecord = record.transform;
-            record.gameObject.AddComponent<MusicBlocker>().whichOne = i;
+            MusicBlocker disc = Add<MusicBlocker>("Disc", record.transform);
+            disc.whichOne = i;
+            record.myRecord = disc.transform;
         }
         options = BuildOptions(menu.options.transform, bgm, Add<AudioSource>("Sounds"), null, null, null);
         TitleVolumes();

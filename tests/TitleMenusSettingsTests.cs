@@ -26,7 +26,7 @@ public class TitleMenusSettingsTests
     [Fact]
     public void TitleWritesDefaultsOpensSwitchesAndClosesPanelsAndStartsThroughTheTransition()
     {
-        using var p = new Play(Lines, "Music2=1");
+        using var p = new Play(Lines);
         TitleScreenMenu m = Scenes.menu;
         p.Do("wait 0.1");
         foreach (string k in new[] { "AutoSpeed", "MasterVolume", "SoundVolume", "MusicVolume" }) Assert.Equal(1f, PlayerPrefs.GetFloat(k));
@@ -34,13 +34,14 @@ public class TitleMenusSettingsTests
         Assert.Equal(1, PlayerPrefs.GetInt("Initialize"));
         Assert.Equal(Screen.width, PlayerPrefs.GetInt("wantedResolutionX"));
 
-        p.Do("record 2", "panel Options", "wait 0.2");
+        p.Do("panel Options", "wait 0.2");
         Assert.Equal(new[] { true, false, false, false, false, false }, Panels(m).Select(g => g.activeSelf));
         Assert.Equal(-649f, m.myTransform.anchoredPosition.y, 2);
         p.Do("panel Music", "wait 0.3");
         Assert.Equal(new[] { false, false, false, false, true, false }, Panels(m).Select(g => g.activeSelf));
         Assert.Equal(0f, m.BGM.volume, 3);
-        Assert.All(m.stopper.GetComponentsInChildren<RecordSpin>(), r => Assert.False(r.goer));
+        Assert.All(m.stopper.GetComponentsInChildren<RecordSpin>(), r => Assert.False(r.myRecord.gameObject.activeSelf));
+        Assert.DoesNotContain(p.Lines, l => l.StartsWith("Error:"));
         p.Do("panel Credits", "wait 0.3");
         Assert.True(m.credits.activeSelf);
         Assert.Equal(1f, m.BGM.volume, 3);
@@ -205,15 +206,18 @@ public class TitleMenusSettingsTests
         Assert.False(Shown(Badge("Snapshot", 17), "Gore Image"));
         Assert.True(Shown(Badge("Snapshot", 3), "Image"));
         Assert.False(Shown(Badge("Snapshot", 4), "Image"));
-        p.Do("panel Music", "wait 0.3");
         RecordSpin[] records = m.stopper.GetComponentsInChildren<RecordSpin>();
-        Assert.Equal(new[] { true, false, true, false }, records.Take(4).Select(r => r.gameObject.activeSelf));
+        p.Do("record 1", "panel Music", "wait 0.3");
+        Assert.Contains("not possible here: record 1 (the record is hidden)", p.Lines);
+        Assert.Equal(new[] { true, false, true, false }, records.Take(4).Select(r => r.myRecord.gameObject.activeSelf));
         Assert.NotNull(GameObject.Find("Unlock Button"));
 
         p.Do("record 1", "wait 0.5", "record 2", "record 3");
         Assert.Contains("not possible here: record 2 (the record is hidden)", p.Lines);
         Assert.Equal(new[] { false, false, true }, records.Take(3).Select(r => r.goer));
         Assert.NotEqual(0f, records[0].myRecord.localEulerAngles.z);
+        p.Do("panel Options", "wait 0.5", "panel Music", "wait 0.5");
+        Assert.All(records, r => Assert.False(r.goer));
 
         p.Do("cg 10");
         Assert.True(title.cgStuff.activeSelf);
