@@ -280,6 +280,8 @@ public static partial class Scenes
         follower.target = target.transform;
         follower.thisCam = cam;
         Fill(follower);
+        // The head and the target rest with a slight lean.
+        target.head.localEulerAngles = target.targetRotate.localEulerAngles = follower.head.localEulerAngles = new Vector3(0f, 0f, 6f);
 
         DressLift dress = Add<DressLift>("Dress", lily);
         Fill(dress);

@@ -128,7 +128,7 @@ public class MoveTarget : MonoBehaviour
                 // Divisor now 3.75, so the head turns twice as far as the upper body.
                 calculation = calculation * 2;
                 hello = Mathf.LerpAngle(head.localEulerAngles.y, headRotationStart.y - calculation.x, 0.2f);
-                head.localEulerAngles = new Vector3(headRotationStart.x, hello, headRotationStart.y);
+                head.localEulerAngles = new Vector3(headRotationStart.x, hello, headRotationStart.z);
 
 
                 // Divisor back to 7.5 for the target's own rotation; its x tilt adds a fixed 5
@@ -150,11 +150,11 @@ public class MoveTarget : MonoBehaviour
                 hello = Mathf.LerpAngle(upperBody.localEulerAngles.y, upperBodyRotationStart.y, 0.03f);
                 upperBody.localEulerAngles = new Vector3(upperBodyRotationStart.x, hello, upperBodyRotationStart.z);
                 hello = Mathf.LerpAngle(targetRotate.localEulerAngles.y, targetRotateStart.y, 0.06f);
-                targetRotate.localEulerAngles = new Vector3(targetRotate.localEulerAngles.x, hello, targetRotateStart.y);
+                targetRotate.localEulerAngles = new Vector3(targetRotate.localEulerAngles.x, hello, targetRotateStart.z);
                 hello = Mathf.LerpAngle(targetRotate.localEulerAngles.x, targetRotateStart.x, 0.06f);
-                targetRotate.localEulerAngles = new Vector3(hello, targetRotate.localEulerAngles.y, targetRotateStart.y);
+                targetRotate.localEulerAngles = new Vector3(hello, targetRotate.localEulerAngles.y, targetRotateStart.z);
                 hello = Mathf.LerpAngle(head.localEulerAngles.y, headRotationStart.y, 0.06f);
-                head.localEulerAngles = new Vector3(headRotationStart.x, hello, headRotationStart.y);
+                head.localEulerAngles = new Vector3(headRotationStart.x, hello, headRotationStart.z);
                 upperBody.localScale = Vector3.MoveTowards(upperBody.localScale, upperBodyScaleStart, 0.01f);
             }
         }

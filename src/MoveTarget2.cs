@@ -113,7 +113,7 @@ public class MoveTarget2 : MonoBehaviour
 
                 calculation = calculation * 2;
                 hello = Mathf.LerpAngle(head.localEulerAngles.y, headRotationStart.y - calculation.x, 0.2f);
-                head.localEulerAngles = new Vector3(headRotationStart.x, hello, headRotationStart.y);
+                head.localEulerAngles = new Vector3(headRotationStart.x, hello, headRotationStart.z);
 
 
                 calculation = calculation * 0.5f;

@@ -32,6 +32,8 @@ public class SceneTests
         Near(new Vector3(0.09f, -2.91f, 0f), mt.target.localPosition);
         Assert.True(mt.pattedEye1.activeSelf && mt.pattedMouth.activeSelf && !mt.normalEye1.activeSelf);
         Assert.True(follower.upperBody.localPosition.x > 0.01f);
+        Assert.Equal(6f, mt.head.localEulerAngles.z, 2);
+        Assert.Equal(6f, follower.head.localEulerAngles.z, 2);
 
         p.Do("mouse 5 27 hold");
         Assert.False(PatScript.patting);
@@ -39,6 +41,8 @@ public class SceneTests
         p.Do("mouse 5 27 up", "wait 14");
         Near(Vector3.zero, mt.target.localPosition);
         Near(Vector3.zero, mt.upperBody.localPosition);
+        Assert.Equal(6f, mt.head.localEulerAngles.z, 2);
+        Assert.Equal(6f, mt.targetRotate.localEulerAngles.z, 2);
         Assert.Equal("Blink", head.state);
         Assert.DoesNotContain(p.Lines.Zip(p.Lines.Skip(1)), pair => pair.First == pair.Second);
 
