@@ -124,10 +124,11 @@ public class CopyData
 				object value = sourceField.GetValue(source, null);
 				piTarget.SetValue(target, value, null);
 			}
-			// *** Types don't match - try to recurse
-			else
+			// *** Types don't match - try to recurse into the target's value, when it has one
+			else if (targetValue != null)
 			{
-				CopyObjectData(piTarget, target, string.Empty, memberAccess);
+				CopyObjectData(sourceValue, targetValue, string.Empty, memberAccess);
+				piTarget.SetValue(target, targetValue, null);
 			}
 		}
 	}
@@ -144,10 +145,14 @@ public class CopyData
 		for (int x = 0; x < array.Length; x++)
 		{
 			object arrayValue = array.GetValue(x);
-			// Each element type needs a parameterless constructor, since every element is created
-			// fresh and then deep copied.
-			object arrayTarget = Activator.CreateInstance(piTarget.PropertyType.GetElementType());
-			CopyObjectData(arrayValue, arrayTarget, string.Empty, memberAccess);
+			// Primitive and string elements are copied as they are; any other element type needs a
+			// parameterless constructor, since its elements are created fresh and then deep copied.
+			object arrayTarget = arrayValue;
+			if (!piTarget.PropertyType.GetElementType().IsPrimitive && piTarget.PropertyType.GetElementType() != typeof(string))
+			{
+				arrayTarget = Activator.CreateInstance(piTarget.PropertyType.GetElementType());
+				CopyObjectData(arrayValue, arrayTarget, string.Empty, memberAccess);
+			}
 			targetArray.SetValue(arrayTarget, x);
 		}
 

@@ -30,7 +30,13 @@ public class DataTests
         public string Title { get; set; }
         public Inner Child { get; set; }
         public Inner[] Items { get; set; }
+        public string Name { get; set; }
+        public int Size { get; set; }
+        public int[] Scores { get; set; }
+        public string[] Tags { get; set; }
     }
+
+    class Wide { public string Name { get; set; } public long Size { get; set; } }
 
     [Fact]
     public void CopyDataCopiesFieldsPropertiesNestedObjectsAndArrays()
@@ -44,5 +50,15 @@ public class DataTests
         Assert.Equal("c", target.Child.Label);
         Assert.NotSame(source.Items, target.Items);
         Assert.Equal(new[] { "a", "b" }, new[] { target.Items[0].Label, target.Items[1].Label });
+
+        source.Name = "n";
+        source.Scores = new[] { 3, 4 };
+        source.Tags = new[] { "x" };
+        CopyData.CopyObjectData(source, target);
+        Assert.Equal(new[] { 3, 4 }, target.Scores);
+        Assert.Equal(new[] { "x" }, target.Tags);
+        Wide wide = new Wide();
+        CopyData.CopyObjectData(source, wide);
+        Assert.Equal("n", wide.Name);
     }
 }
