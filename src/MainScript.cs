@@ -1697,7 +1697,7 @@ public class MainScript : MonoBehaviour
 
     public void mainScreen()
     {
-        waiter++;
+        waiter--;
         menuFader.DOFade(0f, 0.3f);
         textBoxHolder.DOAnchorPosY(0f, 0.3f).SetEase(Ease.OutSine);
     }

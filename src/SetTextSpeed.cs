@@ -72,7 +72,7 @@ public class SetTextSpeed : MonoBehaviour {
     {
         float speed1 = 1 - mySlider.value;
 
-        if (speed1 > 0.5f)
+        if (speed1 > 0.51f)
         {
             speed1 *= 2;
         }

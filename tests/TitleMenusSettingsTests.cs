@@ -110,6 +110,9 @@ public class TitleMenusSettingsTests
         p.Do("close", "wait 0.2");
         Assert.Equal(0, ms.waiter);
         Assert.False(ms.eyeMenuThing.activeSelf);
+        p.Do("options");
+        ms.mainScreen();
+        Assert.Equal(0, ms.waiter);
         p.Do("");
         Assert.Contains("You: Second", p.Lines);
 
