@@ -142,15 +142,16 @@ public class CopyData
 		Array targetArray = Array.CreateInstance(piTarget.PropertyType.GetElementType(), count);
 
 		Array array = (Array)sourceField.GetValue(source, null);
+		Type elementType = piTarget.PropertyType.GetElementType();
 		for (int x = 0; x < array.Length; x++)
 		{
 			object arrayValue = array.GetValue(x);
 			// Primitive and string elements are copied as they are; any other element type needs a
 			// parameterless constructor, since its elements are created fresh and then deep copied.
 			object arrayTarget = arrayValue;
-			if (!piTarget.PropertyType.GetElementType().IsPrimitive && piTarget.PropertyType.GetElementType() != typeof(string))
+			if (!elementType.IsPrimitive && elementType != typeof(string))
 			{
-				arrayTarget = Activator.CreateInstance(piTarget.PropertyType.GetElementType());
+				arrayTarget = Activator.CreateInstance(elementType);
 				CopyObjectData(arrayValue, arrayTarget, string.Empty, memberAccess);
 			}
 			targetArray.SetValue(arrayTarget, x);
