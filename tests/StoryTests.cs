@@ -1,4 +1,4 @@
-// Jobs 2, 3, 8, 9 (dialogue, expressions, route on start, auto and skip) and 6, 7 (choices, endings).
+// Dialogue, expressions, the route on start, auto and skip, choices and endings.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -19,7 +19,7 @@ public class StoryTests
     static int Row { get { return Play.Main.currentRow; } }
 
     [Fact]
-    public void Job2_SpeakersFontsSpeedAndLog()
+    public void SpeakersFontsSpeedAndLog()
     {
         using Play p = Go(Start(L("1", "One"), L("1", "Again"), L("2", "Two"), L("3", "Three"), L("4", "Four"), "1,5,Five,Stranger" + new string(',', 11),
             L("8", "Eight"), L("9", "Nine"), L("991", "A"), L("998", "B"), L("999", "C"), L("77", "D")), "2", "TextSpeed=0.2");
@@ -101,7 +101,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void Job3_ExpressionsMouthsAndOneLineTags()
+    public void ExpressionsMouthsAndOneLineTags()
     {
         using Play p = Go(Start(L("1", "Watch my mouth move while this reads.", "angry", "base"), C("AddJitter"), L("999", "Jitter line read slowly."),
             C("AddWave"), L("998", "Wave line read slowly.", "", "", "happy"), L("8", "Plain.")), "1.3", "TextSpeed=0.1");
@@ -131,7 +131,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void Job8_RouteOnStart()
+    public void MainSceneStartsTheRouteThatTheSavedKeysPick()
     {
         using Play p = new Play(Scenes.Routes.ToDictionary(r => r, r => new[] { L("4", r) }));
         string Load(params string[] prefs)
@@ -172,7 +172,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void Job9_AutoAndSkip()
+    public void AutoAndSkip()
     {
         using Play p = Go(Start(Enumerable.Range(1, 20).Select(i => L("2", "Line " + i)).ToArray()), "2", "TextSpeed=0.99", "AutoSpeed=0.5");
         MainScript ms = Play.Main;
@@ -197,7 +197,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void Jobs6And7_ChoiceLeadsToABranchWhoseEndingIsRecorded()
+    public void ChoiceLeadsToABranchWhoseEndingIsRecorded()
     {
         var routes = Start(L("1", "Good morning."), C("ShowChoice", "0"), L("3", "Where to?"));
         routes["Branch3_MeetTheGang"] = Play.Branch(L("8", "Hi all."), C("StartCG", "11"), L("4", "The end."), C("Ender"));

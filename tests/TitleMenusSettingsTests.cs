@@ -1,4 +1,4 @@
-// Jobs 1, 10, 11 and 12: the title scene, the in-game menus, the settings and the title's extras.
+// The title scene, the in-game menus, the settings and the title's extras.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
