@@ -32,30 +32,28 @@ public class CopyData
 
 		// Members are listed from the target's type, so only names the target declares are
 		// considered.
-		MemberInfo[] miT = target.GetType().GetMembers(memberAccess);
-		foreach (MemberInfo Field in miT)
+		MemberInfo[] targetMembers = target.GetType().GetMembers(memberAccess);
+		foreach (MemberInfo member in targetMembers)
 		{
-			string name = Field.Name;
+			string name = member.Name;
 
 			// Skip over any property exceptions
 			if (!string.IsNullOrEmpty(excludedProperties) && excluded.Contains(name))
 				continue;
 
-			if (Field.MemberType == MemberTypes.Field)
+			if (member.MemberType == MemberTypes.Field)
 			{
 				// The source field is looked up with the default public binding, so a non-public
 				// source field is not matched and is skipped.
 				FieldInfo sourceFieldInfo = source.GetType().GetField(name);
 				if (sourceFieldInfo == null)
 					continue;
-                
-                var Value = sourceFieldInfo.GetValue(source);
 
-                ((FieldInfo) Field).SetValue(target, Value);
+				((FieldInfo) member).SetValue(target, sourceFieldInfo.GetValue(source));
 			}
-			else if (Field.MemberType == MemberTypes.Property)
+			else if (member.MemberType == MemberTypes.Property)
 			{
-				PropertyInfo piTarget = Field as PropertyInfo;
+				PropertyInfo piTarget = member as PropertyInfo;
 				PropertyInfo sourceProperty = source.GetType().GetProperty(name, memberAccess);
 
 				if (sourceProperty == null)
@@ -90,7 +88,7 @@ public class CopyData
 	/// Copies Single Data items such as Value Types and Objects to a property
 	/// </summary>
 	private static void CopySingleData(object source, object target, BindingFlags memberAccess, PropertyInfo piTarget,
-		PropertyInfo sourceField, object targetValue, object sourceValue)
+		PropertyInfo sourceProperty, object targetValue, object sourceValue)
 	{
 
 		// *** Create missing reference type targets
@@ -119,9 +117,9 @@ public class CopyData
 		{
 			// *** Matching Types can simply be assigned
 			// *** Check type match by name rather than type 
-			if (piTarget.PropertyType.FullName == sourceField.PropertyType.FullName)
+			if (piTarget.PropertyType.FullName == sourceProperty.PropertyType.FullName)
 			{
-				object value = sourceField.GetValue(source, null);
+				object value = sourceProperty.GetValue(source, null);
 				piTarget.SetValue(target, value, null);
 			}
 			// *** Types don't match - try to recurse into the target's value, when it has one
@@ -135,13 +133,13 @@ public class CopyData
 	/// <summary>
 	/// Builds a new array the length of the source array, so the target's old elements are dropped.
 	/// </summary>
-	private static void CopyArray(object source, object target, BindingFlags memberAccess, PropertyInfo piTarget, PropertyInfo sourceField, object sourceValue)
+	private static void CopyArray(object source, object target, BindingFlags memberAccess, PropertyInfo piTarget, PropertyInfo sourceProperty, object sourceValue)
 	{
 		int count = (int)sourceValue.GetType().InvokeMember("Length", BindingFlags.GetProperty, null, sourceValue, null);
 
 		Array targetArray = Array.CreateInstance(piTarget.PropertyType.GetElementType(), count);
 
-		Array array = (Array)sourceField.GetValue(source, null);
+		Array array = (Array)sourceProperty.GetValue(source, null);
 		Type elementType = piTarget.PropertyType.GetElementType();
 		for (int x = 0; x < array.Length; x++)
 		{
@@ -158,6 +156,5 @@ public class CopyData
 		}
 
 		piTarget.SetValue(target, targetArray, null);
-		return;
 	}
 }

@@ -440,7 +440,7 @@ public class MainScript : MonoBehaviour
 
     void ENDGAME()
     {
-        this.gameObject.SendMessage("Transition");
+        gameObject.SendMessage("Transition");
     }
 
     /// <summary>
@@ -940,8 +940,7 @@ public class MainScript : MonoBehaviour
             // back once it reaches zero.
             if (shakeAmount > 0)
             {
-                Vector3 tempShakeyGuy = UnityEngine.Random.insideUnitSphere;
-                Vector3 shakeyGuy = tempShakeyGuy * shakeAmount;
+                Vector3 shakeyGuy = UnityEngine.Random.insideUnitSphere * shakeAmount;
                 // Cam1 moves 1/1.3 as far as Cam22 on x and y, which gives a slight parallax
                 // between the layers.
                 Cam1.localPosition = Cam1initialSpot + new Vector3(shakeyGuy.x / 1.3f, shakeyGuy.y / 1.3f, Cam1initialSpot.z);
@@ -956,8 +955,7 @@ public class MainScript : MonoBehaviour
 
             if (shakeAmount2 > 0)
             {
-                Vector3 tempShakeyGuy = UnityEngine.Random.insideUnitSphere;
-                Vector3 shakeyGuy = tempShakeyGuy * shakeAmount2;
+                Vector3 shakeyGuy = UnityEngine.Random.insideUnitSphere * shakeAmount2;
                 CGImageHolder.localPosition = CGImageInitialSpot + new Vector3(shakeyGuy.x / 1.3f, 0f, 0f);
                 // The CG shake decays 25 times faster than the camera shake.
                 shakeAmount2 = shakeAmount2 - (downShift*25);
@@ -969,8 +967,7 @@ public class MainScript : MonoBehaviour
 
             if (shakeAmount3 > 0)
             {
-                Vector3 tempShakeyGuy = UnityEngine.Random.insideUnitSphere;
-                Vector3 shakeyGuy = tempShakeyGuy * shakeAmount3;
+                Vector3 shakeyGuy = UnityEngine.Random.insideUnitSphere * shakeAmount3;
                 Cam22.localPosition = Cam2initialSpot + shakeyGuy;
                 // This shake grows each frame; TimeMachine depends on endTimeMachine setting it
                 // back to 0 to stop it.
@@ -2018,9 +2015,9 @@ public class MainScript : MonoBehaviour
         waiter--;
     }
 
-    public void WaitEndWithNewRoute(string x)
+    public void WaitEndWithNewRoute(string route)
     {
-        routeToLoad = x;
+        routeToLoad = route;
         CSVLoaderScript.SendMessage("LoadFile", routeToLoad);
         // New routes start reading at row 2.
         currentRow = 2;
@@ -2097,9 +2094,9 @@ public class MainScript : MonoBehaviour
         name.text = newName;
         if (CGMODE == false)
         {
-            foreach(GameObject charms in charms)
+            foreach(GameObject charm in charms)
             {
-                charms.SetActive(false);
+                charm.SetActive(false);
             }
             // charms is indexed by character code, so its length must be at least 10. Codes above
             // 9, such as 991, use slot 0.
@@ -3039,7 +3036,7 @@ public class MainScript : MonoBehaviour
     void FadeInBGM()
     {
         float musicVolume = PlayerPrefs.GetFloat("MusicVolume");
-        // Each track sets its MusicN unlock flag when it starts. The sheet names "A Nice Day
+        // Each track but Lilys Rap sets its MusicN unlock flag when it starts. The sheet names "A Nice Day
         // Outside Acoustic" and "Lilys Spooky Night" are rewritten to their display titles for the
         // popup.
         if (Dialogue == "Big Goof")
@@ -3587,11 +3584,11 @@ public class MainScript : MonoBehaviour
     {
         shakeAmount3 = 0f;
         charaCam.orthographic = false;
-        Transform Vik = GameObject.Find("Vicky").transform;
+        Transform chara = GameObject.Find("Vicky").transform;
         Transform CBA = GameObject.Find("CB").transform;
-        Vik.transform.position = CBA.transform.position;
-        Vik = GameObject.Find("Nym").transform;
-        Vik.transform.position = CBA.transform.position;
+        chara.transform.position = CBA.transform.position;
+        chara = GameObject.Find("Nym").transform;
+        chara.transform.position = CBA.transform.position;
         // The background starts at zero scale and grows in endTimeMachine2andahalf.
         Background.transform.localScale = new Vector3(0f, 0f, 0f);
         Background.sprite = BGSprite[20];
@@ -3710,10 +3707,10 @@ public class MainScript : MonoBehaviour
         nextLine();
     }
 
-    void musicStuff(string myString)
+    void musicStuff(string songTitle)
     {
         musicPopup.DOAnchorPosY(-1.100006f, 0.75f).SetEase(Ease.OutQuad);
-        musicPopup.gameObject.SendMessage("changeText", myString);
+        musicPopup.gameObject.SendMessage("changeText", songTitle);
         // The popup hides 4 seconds after each call. A second call within that time schedules
         // another hide but does not cancel the first.
         Invoke("musicStuffOff", 4f);
