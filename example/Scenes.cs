@@ -132,7 +132,7 @@ public static partial class Scenes
             SignBehavior sign = Add<SignBehavior>("Sign " + r, signs);
             sign.routeToGoTo = Routes[r];
             sign.isAChoice = true;
-            sign.newFloat = 5f;
+            sign.swayRange = 5f;
             string code = Routes[r].Substring(6, Routes[r].IndexOf('_') > 0 ? Routes[r].IndexOf('_') - 6 : 0);
             sign.whichAmI = r == 29 ? 555 : int.Parse(code);
             sign.myText = Add<Text>("Text", sign.transform);

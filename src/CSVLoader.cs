@@ -61,115 +61,115 @@ public class CSVLoader : MonoBehaviour
     {
         // Makes culture-dependent parsing and formatting on this thread use invariant rules, so
         // "1.5" always reads as one and a half.
-        System.Threading.Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     /// <summary>
     /// Each scene name maps to a fixed slot in files. The inspector order must match, and slots 0
     /// to 31 must exist. An unknown name loads nothing and keeps the previous rows.
     /// </summary>
-    private void LoadFile(string x)
+    private void LoadFile(string routeName)
     {
-        if(x == "StartScene")
+        if(routeName == "StartScene")
         {
             Load(files[0]);
         }
 
-        else if (x == "Branch1_Date")
+        else if (routeName == "Branch1_Date")
         { Load(files[1]); }
 
-        else if (x == "Branch11_ContinueDate")
+        else if (routeName == "Branch11_ContinueDate")
         { Load(files[2]); }
 
-        else if (x == "Branch111_ConfessAlien")
+        else if (routeName == "Branch111_ConfessAlien")
         { Load(files[3]); }
 
-        else if (x == "Branch112_LilySerialMurderer")
+        else if (routeName == "Branch112_LilySerialMurderer")
         { Load(files[4]); }
 
-        else if (x == "Branch12_EndDate")
+        else if (routeName == "Branch12_EndDate")
         { Load(files[5]); }
 
-        else if (x == "Branch121_BreakIn")
+        else if (routeName == "Branch121_BreakIn")
         { Load(files[6]); }
 
-        else if (x == "Branch122_Wait")
+        else if (routeName == "Branch122_Wait")
         { Load(files[7]); }
 
 
-        else if (x == "Branch2_LilyOnTheRun")
+        else if (routeName == "Branch2_LilyOnTheRun")
         { Load(files[8]); }
 
-        else if (x == "Branch21_LilyWroteMusic")
+        else if (routeName == "Branch21_LilyWroteMusic")
         { Load(files[9]); }
 
-        else if (x == "Branch211_TakeHerLyrics")
+        else if (routeName == "Branch211_TakeHerLyrics")
         { Load(files[10]); }
 
-        else if (x == "Branch212_LilyLove")
+        else if (routeName == "Branch212_LilyLove")
         { Load(files[11]); }
 
-        else if (x == "Branch22_BankRobber")
+        else if (routeName == "Branch22_BankRobber")
         { Load(files[12]); }
 
-        else if (x == "Branch221_YouAreACop")
+        else if (routeName == "Branch221_YouAreACop")
         { Load(files[13]); }
 
-        else if (x == "Branch222_BecomeABankRobber")
+        else if (routeName == "Branch222_BecomeABankRobber")
         { Load(files[14]); }
 
 
-        else if (x == "Branch3_MeetTheGang")
+        else if (routeName == "Branch3_MeetTheGang")
         { Load(files[15]); }
 
-        else if (x == "Branch31_CafeWithFriends")
+        else if (routeName == "Branch31_CafeWithFriends")
         { Load(files[16]); }
 
-        else if (x == "Branch311_LilyConfessionAndPet")
+        else if (routeName == "Branch311_LilyConfessionAndPet")
         { Load(files[17]); }
 
-        else if (x == "Branch312_YandereLily")
+        else if (routeName == "Branch312_YandereLily")
         { Load(files[18]); }
 
-        else if (x == "Branch32_DeadLily")
+        else if (routeName == "Branch32_DeadLily")
         { Load(files[19]); }
 
-        else if (x == "Branch321_KillTheWitnesses")
+        else if (routeName == "Branch321_KillTheWitnesses")
         { Load(files[20]); }
 
-        else if (x == "Branch322_TurnYourselvesIn")
+        else if (routeName == "Branch322_TurnYourselvesIn")
         { Load(files[21]); }
 
 
-        else if (x == "Branch4_SuspiciousLily")
+        else if (routeName == "Branch4_SuspiciousLily")
         { Load(files[22]); }
 
-        else if (x == "Branch41_OpenBag")
+        else if (routeName == "Branch41_OpenBag")
         { Load(files[23]); }
 
-        else if (x == "Branch411_NymxVicky")
+        else if (routeName == "Branch411_NymxVicky")
         { Load(files[24]); }
 
-        else if (x == "Branch412_VickyLove")
+        else if (routeName == "Branch412_VickyLove")
         { Load(files[25]); }
 
-        else if (x == "Branch42_DontOpenBag")
+        else if (routeName == "Branch42_DontOpenBag")
         { Load(files[26]); }
 
-        else if (x == "Branch421_MakeLilyCry")
+        else if (routeName == "Branch421_MakeLilyCry")
         { Load(files[27]); }
 
-        else if (x == "Branch422_SoulRitual")
+        else if (routeName == "Branch422_SoulRitual")
         { Load(files[28]); }
 
 
-        else if (x == "TrueEnding")
+        else if (routeName == "TrueEnding")
         { Load(files[29]); }
 
-        else if (x == "SecretEnding")
+        else if (routeName == "SecretEnding")
         { Load(files[30]); }
 
-        else if (x == "EndScene")
+        else if (routeName == "EndScene")
         { Load(files[31]); }
     }
 

@@ -21,7 +21,7 @@ public class MoveTarget : MonoBehaviour
     public Vector3 upperBodyRotationStart;
     public Vector3 upperBodyScaleStart;
     public Vector3 upperBodyStart;
-    public float hello;
+    public float easedAngle;
     public Transform head;
     public Vector3 headRotationStart;
     public GameObject normalEye1;
@@ -119,26 +119,26 @@ public class MoveTarget : MonoBehaviour
                 calculation = calculation * 200;
                 // LerpAngle takes the short way across 0/360, so the wrap of localEulerAngles does
                 // not cause a spin.
-                hello = Mathf.LerpAngle(upperBody.localEulerAngles.y, upperBodyRotationStart.y - calculation.x, 0.2f);
+                easedAngle = Mathf.LerpAngle(upperBody.localEulerAngles.y, upperBodyRotationStart.y - calculation.x, 0.2f);
 
-                upperBody.localEulerAngles = new Vector3(upperBodyRotationStart.x, hello, upperBodyRotationStart.z);
+                upperBody.localEulerAngles = new Vector3(upperBodyRotationStart.x, easedAngle, upperBodyRotationStart.z);
 
 
 
                 // Divisor now 3.75, so the head turns twice as far as the upper body.
                 calculation = calculation * 2;
-                hello = Mathf.LerpAngle(head.localEulerAngles.y, headRotationStart.y - calculation.x, 0.2f);
-                head.localEulerAngles = new Vector3(headRotationStart.x, hello, headRotationStart.z);
+                easedAngle = Mathf.LerpAngle(head.localEulerAngles.y, headRotationStart.y - calculation.x, 0.2f);
+                head.localEulerAngles = new Vector3(headRotationStart.x, easedAngle, headRotationStart.z);
 
 
                 // Divisor back to 7.5 for the target's own rotation; its x tilt adds a fixed 5
                 // degrees while patted.
                 calculation = calculation * 0.5f;
-                hello = Mathf.LerpAngle(targetRotate.localEulerAngles.y, targetRotateStart.y - calculation.x, 0.2f);
-                targetRotate.localEulerAngles = new Vector3(targetRotate.localEulerAngles.x, hello, targetRotateStart.z);
+                easedAngle = Mathf.LerpAngle(targetRotate.localEulerAngles.y, targetRotateStart.y - calculation.x, 0.2f);
+                targetRotate.localEulerAngles = new Vector3(targetRotate.localEulerAngles.x, easedAngle, targetRotateStart.z);
                 //targetRotate
-                hello = Mathf.LerpAngle(targetRotate.localEulerAngles.x, targetRotateStart.x - ((calculation.y * -1) + 5), 0.2f);
-                targetRotate.localEulerAngles = new Vector3(hello, targetRotate.localEulerAngles.y, targetRotateStart.z);
+                easedAngle = Mathf.LerpAngle(targetRotate.localEulerAngles.x, targetRotateStart.x - ((calculation.y * -1) + 5), 0.2f);
+                targetRotate.localEulerAngles = new Vector3(easedAngle, targetRotate.localEulerAngles.y, targetRotateStart.z);
             }
 
             // Returns use slower rates than patting so the release settles gradually.
@@ -147,14 +147,14 @@ public class MoveTarget : MonoBehaviour
                 target.localPosition = Vector2.MoveTowards(target.localPosition, targetStart, 0.16f);
                 upperBody.localPosition = Vector3.MoveTowards(upperBody.localPosition, upperBodyStart, 0.04f);
 
-                hello = Mathf.LerpAngle(upperBody.localEulerAngles.y, upperBodyRotationStart.y, 0.03f);
-                upperBody.localEulerAngles = new Vector3(upperBodyRotationStart.x, hello, upperBodyRotationStart.z);
-                hello = Mathf.LerpAngle(targetRotate.localEulerAngles.y, targetRotateStart.y, 0.06f);
-                targetRotate.localEulerAngles = new Vector3(targetRotate.localEulerAngles.x, hello, targetRotateStart.z);
-                hello = Mathf.LerpAngle(targetRotate.localEulerAngles.x, targetRotateStart.x, 0.06f);
-                targetRotate.localEulerAngles = new Vector3(hello, targetRotate.localEulerAngles.y, targetRotateStart.z);
-                hello = Mathf.LerpAngle(head.localEulerAngles.y, headRotationStart.y, 0.06f);
-                head.localEulerAngles = new Vector3(headRotationStart.x, hello, headRotationStart.z);
+                easedAngle = Mathf.LerpAngle(upperBody.localEulerAngles.y, upperBodyRotationStart.y, 0.03f);
+                upperBody.localEulerAngles = new Vector3(upperBodyRotationStart.x, easedAngle, upperBodyRotationStart.z);
+                easedAngle = Mathf.LerpAngle(targetRotate.localEulerAngles.y, targetRotateStart.y, 0.06f);
+                targetRotate.localEulerAngles = new Vector3(targetRotate.localEulerAngles.x, easedAngle, targetRotateStart.z);
+                easedAngle = Mathf.LerpAngle(targetRotate.localEulerAngles.x, targetRotateStart.x, 0.06f);
+                targetRotate.localEulerAngles = new Vector3(easedAngle, targetRotate.localEulerAngles.y, targetRotateStart.z);
+                easedAngle = Mathf.LerpAngle(head.localEulerAngles.y, headRotationStart.y, 0.06f);
+                head.localEulerAngles = new Vector3(headRotationStart.x, easedAngle, headRotationStart.z);
                 upperBody.localScale = Vector3.MoveTowards(upperBody.localScale, upperBodyScaleStart, 0.01f);
             }
         }

@@ -21,7 +21,7 @@ public class MoveTarget2 : MonoBehaviour
     public Vector3 upperBodyRotationStart;
     public Vector3 upperBodyScaleStart;
     public Vector3 upperBodyStart;
-    public float hello;
+    public float easedAngle;
     public Transform head;
     public Vector3 headRotationStart;
     public GameObject normalEye1;
@@ -105,23 +105,23 @@ public class MoveTarget2 : MonoBehaviour
 
                 // Back to a divisor of 7.5 before the rotations, matching MoveTarget's factors.
                 calculation = calculation * 200;
-                hello = Mathf.LerpAngle(upperBody.localEulerAngles.y, upperBodyRotationStart.y - calculation.x, 0.2f);
+                easedAngle = Mathf.LerpAngle(upperBody.localEulerAngles.y, upperBodyRotationStart.y - calculation.x, 0.2f);
 
-                upperBody.localEulerAngles = new Vector3(upperBodyRotationStart.x, hello, upperBodyRotationStart.z);
+                upperBody.localEulerAngles = new Vector3(upperBodyRotationStart.x, easedAngle, upperBodyRotationStart.z);
 
 
 
                 calculation = calculation * 2;
-                hello = Mathf.LerpAngle(head.localEulerAngles.y, headRotationStart.y - calculation.x, 0.2f);
-                head.localEulerAngles = new Vector3(headRotationStart.x, hello, headRotationStart.z);
+                easedAngle = Mathf.LerpAngle(head.localEulerAngles.y, headRotationStart.y - calculation.x, 0.2f);
+                head.localEulerAngles = new Vector3(headRotationStart.x, easedAngle, headRotationStart.z);
 
 
                 calculation = calculation * 0.5f;
-                hello = Mathf.LerpAngle(targetRotate.localEulerAngles.y, targetRotateStart.y - calculation.x, 0.2f);
-                targetRotate.localEulerAngles = new Vector3(targetRotate.localEulerAngles.x, hello, targetRotateStart.z);
+                easedAngle = Mathf.LerpAngle(targetRotate.localEulerAngles.y, targetRotateStart.y - calculation.x, 0.2f);
+                targetRotate.localEulerAngles = new Vector3(targetRotate.localEulerAngles.x, easedAngle, targetRotateStart.z);
                 //targetRotate
-                hello = Mathf.LerpAngle(targetRotate.localEulerAngles.x, targetRotateStart.x - ((calculation.y * -1) + 5), 0.2f);
-                targetRotate.localEulerAngles = new Vector3(hello, targetRotate.localEulerAngles.y, targetRotateStart.z);
+                easedAngle = Mathf.LerpAngle(targetRotate.localEulerAngles.x, targetRotateStart.x - ((calculation.y * -1) + 5), 0.2f);
+                targetRotate.localEulerAngles = new Vector3(easedAngle, targetRotate.localEulerAngles.y, targetRotateStart.z);
             
            
         }

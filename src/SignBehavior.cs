@@ -13,7 +13,7 @@ public class SignBehavior : MonoBehaviour {
 	public bool meLast;
 	public bool stopGoing;
 	public float myStartRotation;
-	public float newFloat;
+	public float swayRange;
 	public bool menu;
 	public bool titleScreen;
 	public bool isAChoice;
@@ -21,9 +21,9 @@ public class SignBehavior : MonoBehaviour {
 	public Text myText;
 	
 	void Awake(){
-		// A non-zero sway range also starts the sign tipped back 60 degrees on X; the tweens only
-		// touch Z, so that tilt stays.
-		if(newFloat != 0)
+		// A non-zero sway range also starts the sign tipped back 60 degrees on X; the first swing
+		// rotates it back to 0.
+		if(swayRange != 0)
 		{
 			gameObject.transform.localEulerAngles = new Vector3(-60,0,0);
 		}
@@ -35,8 +35,8 @@ public class SignBehavior : MonoBehaviour {
 	}
 
 	void Start(){
-		// Captured in Start, after the menu-mode tween in Awake could not yet have run, so this is
-		// the resting angle the sign returns to.
+		// Captured in Start, before the menu-mode tween below starts, so this is the resting angle
+		// the sign returns to.
 		myStartRotation = gameObject.transform.localEulerAngles.z;
 
 		// One random period per sign, between 0.5 and 1 second, used both as repeat interval and
@@ -59,13 +59,13 @@ public class SignBehavior : MonoBehaviour {
 	void SignMovement(){
 		if (stopGoing == false) {
 			// A zero range falls back to plus or minus 1 degree; otherwise the swing spans
-			// -newFloat to +newFloat.
-			if (newFloat == 0) {
+			// -swayRange to +swayRange.
+			if (swayRange == 0) {
 				gameObject.transform.DOLocalRotate(new Vector3(0, 0, Random.Range(-1.0f, 1.0f)), timer).SetEase(Ease.InOutSine);
 
 			} else
 			{
-				gameObject.transform.DOLocalRotate(new Vector3(0, 0, Random.Range(newFloat * -1.0f, newFloat)), timer).SetEase(Ease.InOutSine);
+				gameObject.transform.DOLocalRotate(new Vector3(0, 0, Random.Range(swayRange * -1.0f, swayRange)), timer).SetEase(Ease.InOutSine);
 			}
 		}
 	}
@@ -89,10 +89,10 @@ public class SignBehavior : MonoBehaviour {
 		{
 			Invoke("SignsGoAwayPart2", 1);
 			Invoke("SignsGoAwayPart3", 2);
-			GameObject panWin = GameObject.Find("Cameras Holder");
+			GameObject camerasHolder = GameObject.Find("Cameras Holder");
 			// The camera holder is looked up by name, so renaming that object breaks route
 			// selection.
-			panWin.SendMessage("WaitEndWithNewRoute", routeToGoTo);
+			camerasHolder.SendMessage("WaitEndWithNewRoute", routeToGoTo);
 		}
 
 	}

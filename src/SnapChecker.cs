@@ -19,8 +19,7 @@ public class SnapChecker : MonoBehaviour {
 			}else{
 				myImage.SetActive(true);
 			}
-			// Snapshot 17 has a gore-free image; with GoreToggle at 0 it is shown instead of
-			// myImage2.
+			// For snapshot 17, with GoreToggle at 0, myImage is shown instead of myImage2.
 			if(myInt == 17)
 			{
 				if(PlayerPrefs.GetInt("GoreToggle") == 0)	

@@ -92,8 +92,8 @@ public class TransitionFade : MonoBehaviour {
 	}
 
 	void killMe(){
-		GameObject findTransition = GameObject.Find("Cameras Holder");
-		findTransition.SendMessage("SmallTransitionOff");
+		GameObject camerasHolder = GameObject.Find("Cameras Holder");
+		camerasHolder.SendMessage("SmallTransitionOff");
 	}
 
 	/// <summary>
