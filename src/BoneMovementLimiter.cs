@@ -13,7 +13,7 @@ public class BoneMovementLimiter : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        myTransform = this.gameObject.transform;
+        myTransform = transform;
         startPosition = myTransform.position;
     }
 

@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class DialogueLogStuff : MonoBehaviour {
 	public UnityEngine.UI.Text dialogue;
-	public UnityEngine.GameObject myCharm1;
-	public UnityEngine.GameObject myCharm2;
-	public UnityEngine.GameObject myCharm3;
-	public UnityEngine.GameObject myCharm4;
-	public UnityEngine.GameObject myCharm5;
-	public UnityEngine.GameObject myCharm6;
-	public UnityEngine.GameObject myCharm7;
+	public GameObject myCharm1;
+	public GameObject myCharm2;
+	public GameObject myCharm3;
+	public GameObject myCharm4;
+	public GameObject myCharm5;
+	public GameObject myCharm6;
+	public GameObject myCharm7;
 
 	public UnityEngine.UI.Image myCharm12;
 	public UnityEngine.UI.Image myCharm22;

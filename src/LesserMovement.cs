@@ -29,7 +29,7 @@ public class LesserMovement : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        myTransform = this.gameObject.transform;
+        myTransform = transform;
         // Stored as Vector2, so target's z is dropped and only x and y movement counts.
         targetStartPosition = target.transform.position;
         startPosition = myTransform.localPosition;

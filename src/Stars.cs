@@ -20,7 +20,7 @@ public class Stars : MonoBehaviour {
 			stars.position = new Vector3(hit2d.point.x, hit2d.point.y, 10);
 		}
 		if (Input.GetMouseButtonDown (0)) {
-			burst = Instantiate (starBurst, new Vector3 (hit2d.point.x, hit2d.point.y, 10), Quaternion.identity) as GameObject;
+			burst = Instantiate (starBurst, new Vector3 (hit2d.point.x, hit2d.point.y, 10), Quaternion.identity);
 			Destroy (burst, 3);
 			// Emission is turned on a moment later, after stars has been moved to the click.
 			Invoke("turnOn", 0.02f);
