@@ -137,10 +137,10 @@ public class CopyData
 	{
 		int count = (int)sourceValue.GetType().InvokeMember("Length", BindingFlags.GetProperty, null, sourceValue, null);
 
-		Array targetArray = Array.CreateInstance(piTarget.PropertyType.GetElementType(), count);
+		Type elementType = piTarget.PropertyType.GetElementType();
+		Array targetArray = Array.CreateInstance(elementType, count);
 
 		Array array = (Array)sourceProperty.GetValue(source, null);
-		Type elementType = piTarget.PropertyType.GetElementType();
 		for (int x = 0; x < array.Length; x++)
 		{
 			object arrayValue = array.GetValue(x);
