@@ -3036,9 +3036,9 @@ public class MainScript : MonoBehaviour
     void FadeInBGM()
     {
         float musicVolume = PlayerPrefs.GetFloat("MusicVolume");
-        // Each track but Lilys Rap sets its MusicN unlock flag when it starts. The sheet names "A Nice Day
-        // Outside Acoustic" and "Lilys Spooky Night" are rewritten to their display titles for the
-        // popup.
+        // Each track but Lilys Rap sets its MusicN unlock flag when it starts. The sheet names
+        // "A Nice Day Outside Acoustic" and "Lilys Spooky Night" are rewritten to their display
+        // titles for the popup.
         if (Dialogue == "Big Goof")
         {
             BGM.clip = BigGoof;
